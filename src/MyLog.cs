@@ -58,7 +58,10 @@ namespace MyHandSender
         {
             this.hhStringBuilder.Append(hand);
             this.numberOfHands++;
-            MyLog.totalNumberOfHands++;
+            lock (MyLog.padlock)
+            {
+                MyLog.totalNumberOfHands++;
+            }
         }
 
         public int GetNumberOfHands()
@@ -102,7 +105,10 @@ namespace MyHandSender
                 // kept for a retry.
                 this.hhStringBuilder.Remove(0, this.hhStringBuilder.Length);
                 // Removes only this table's share from the shared total.
-                MyLog.totalNumberOfHands -= this.numberOfHands;
+                lock (MyLog.padlock)
+                {
+                    MyLog.totalNumberOfHands -= this.numberOfHands;
+                }
                 this.numberOfHands = 0;
             }
 
