@@ -26,7 +26,6 @@ namespace MyHandSender
             }
             ms.Position = 0;
 
-            MemoryStream outStream = new MemoryStream();
             byte[] compressedBytes = new byte[ms.Length];
             ms.Read(compressedBytes, 0, compressedBytes.Length);
 
